@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class Data : MonoBehaviour
+{
+    public MoveDelegat moveFunc = null;
+    public Deleted deleted = 0;
+
+    public void UpdateActive()
+    {
+        bool active = !hided && exist && deleted == Deleted.no;
+        gameObject.SetActive(active);
+    }
+
+    public GetObjectType type = GetObjectType.anyLob;
+    public Vector[] standardPoints = new Vector[1];
+    public CanMove canMove = CanMove.yes;
+    public bool hided = false;
+    public bool exist = true;
+}

@@ -1,0 +1,32 @@
+using System;
+using EvklidFunctions;
+using TMPro;
+using UnityEngine;
+
+public class RadiusCircleMode : DrawMode
+{
+    public RadiusCircleMode() : base(
+        new[] { GetObjectType.point, GetObjectType.number },
+        GetObjectType.circle, true, false
+    ){}
+
+    public override Vector[] Draw(ref Vector[][] parameters, LineRenderer lineRenderer, TextMeshPro textMeshPro, GameObject gameObject, 
+        GetObjectType[] types, ref System.Object[] other)
+    {
+        parameters[2][0] = parameters[0][0];
+        double c1 = Math.Abs(parameters[1][0].x);
+        parameters[2][1] = parameters[0][0];
+        double c2 = c1+Math.Log(parameters[0][0].y);
+        if (Math.Abs(c2) > 10) throw new NotFiniteNumberException("Радиус слишком дофига");
+        parameters[2][1].y = Math.Pow(Math.E, c2);
+        return new[] { parameters[2][0], parameters[2][1] };
+    }
+
+    public override void Init(ref Vector[][] parameters, LineRenderer lineRenderer, TextMeshPro textMeshPro, GameObject gameObject, 
+        GetObjectType[] types, ref System.Object[] other, ref GameObject[] gameObjects)
+    {
+        Array.Resize(ref parameters, 3);
+        Array.Resize(ref parameters[2], 2);
+        script.AddUndoFunc(UndoFuncGetter.UndoCreate(new[] {gameObject}), UndoFuncGetter.UndoDelete(new[] {gameObject}));
+    }
+}
