@@ -57,6 +57,7 @@ public class CreateNewTextMode : DrawMode
         {
             parameters[^1][0] = parameters[0][0];
         }
+        gameObject.GetComponent<Data>().standardPoints = new[] { parameters[^1][0] };
 
         textMeshPro.text = $"{parameters[^1][0].x:0.000}";
         gameObject.GetComponent<BoxCollider>().size =

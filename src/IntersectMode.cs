@@ -2,6 +2,7 @@ using System;
 using TMPro;
 using UnityEngine;
 using LobachevskiyFunctions;
+using Ray = LobachevskiyFunctions.Ray;
 public class IntersectMode: DrawMode {
     public IntersectMode(): base( //parameters
         new GetObjectType[] {

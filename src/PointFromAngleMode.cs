@@ -25,7 +25,7 @@ class PointFromAngleMode: DrawMode {
         while(angleFromLine < 0)
             angleFromLine += Math.PI * 2;
         while(angleFromLine > Math.PI * 2)
-            angleFromLine -= Math.PI;
+            angleFromLine -= Math.PI * 2;
         if(Math.PI * 3 / 2 >= angleFromLine && angleFromLine >= Math.PI / 2)
             line = -line;
 

@@ -25,7 +25,7 @@ public static class UndoFuncGetter
         };
     }
 
-    public static UndoDelegat UndoCreate(GameObject[] gameObjects)
+    public static UndoDelegat UndoCreate(params GameObject[] gameObjects)
     {
         return () =>
         {
@@ -41,7 +41,7 @@ public static class UndoFuncGetter
         };
     }
 
-    public static UndoDelegat UndoDelete(GameObject[] gameObjects)
+    public static UndoDelegat UndoDelete(params GameObject[] gameObjects)
     {
         return () =>
         {

@@ -41,34 +41,7 @@ public class UpdateScript : MonoBehaviour
     /// Indexed in parallel with buttons, but_sprite and but_sprite_act: button i selects
     /// but_modes[i] and shows but_sprite_act[i] while it is active.
     /// </summary>
-    List<BaseNormalMode> but_modes = new List<BaseNormalMode>
-        {
-            new MoveMode(),
-            new StandardPointMode(),
-            new DeleteMode(),
-            new StandardSectionMode(),
-            new StandardRayMode(),
-            new StandardLineMode(),
-            new StandardCircleMode(),
-            new CircleFrom3PointsMode(),
-            new MiddleMode(),
-            new StandardArcMode(),
-            new PerpendicularMode(),
-            new MiddlePerpendicularMode(),
-            new IntersectMode(),
-            new LimitLinesMode(),
-            new LineSymmetryMode(),
-            new BisectorMode(),
-            new HideMode(),
-            new SectionSizeMode(),
-            new AngleBetweenLinesMode(),
-            new AreaOfTriangleMode(),
-            new CreateNewTextMode(),
-            new UpdateTextMode(),
-            new PointFromAngleMode(),
-            new RadiusCircleMode(),
-            new AttachPointMode()
-        };
+    List<BaseNormalMode> but_modes;
 
     [SerializeField]
     public List<Image> parallel_buttons = new List<Image>();
@@ -83,19 +56,13 @@ public class UpdateScript : MonoBehaviour
     /// ChangeMode addresses these through negative indices: -1 is entry 0, -2 is entry 1, and so
     /// on.
     /// </summary>
-    public List<BaseParallelMode> parallel_but_modes = new List<BaseParallelMode>
-        {
-            new ShowHiddenMode()
-        };
+    public List<BaseParallelMode> parallel_but_modes;
 
     /// <summary>
     /// These come after the parallel modes in the negative index range: with one parallel mode, -2
     /// maps to entry 0 here.
     /// </summary>
-    public List<BaseOneClickMode> one_click_but_modes = new List<BaseOneClickMode>
-        {
-            new ClearAllMode(),
-        };
+    public List<BaseOneClickMode> one_click_but_modes;
 
     [SerializeField]
     public Sprite otherBisectorSprite;
@@ -130,6 +97,44 @@ public class UpdateScript : MonoBehaviour
 
     void Awake()
     {
+        // The modes find this component through GameObject.Find in their constructors, so they are
+        // made here, once it sits on its object, and not in field initializers.
+        but_modes = new List<BaseNormalMode>
+            {
+                new MoveMode(),
+                new StandardPointMode(),
+                new DeleteMode(),
+                new StandardSectionMode(),
+                new StandardRayMode(),
+                new StandardLineMode(),
+                new StandardCircleMode(),
+                new CircleFrom3PointsMode(),
+                new MiddleMode(),
+                new StandardArcMode(),
+                new PerpendicularMode(),
+                new MiddlePerpendicularMode(),
+                new IntersectMode(),
+                new LimitLinesMode(),
+                new LineSymmetryMode(),
+                new BisectorMode(),
+                new HideMode(),
+                new SectionSizeMode(),
+                new AngleBetweenLinesMode(),
+                new AreaOfTriangleMode(),
+                new CreateNewTextMode(),
+                new UpdateTextMode(),
+                new PointFromAngleMode(),
+                new RadiusCircleMode(),
+                new AttachPointMode()
+            };
+        parallel_but_modes = new List<BaseParallelMode>
+            {
+                new ShowHiddenMode()
+            };
+        one_click_but_modes = new List<BaseOneClickMode>
+            {
+                new ClearAllMode(),
+            };
         // This is a separate MoveMode instance from the one in but_modes, but the type-name
         // comparison in Update still treats them as the same tool.
         mode = new MoveMode();

@@ -24,6 +24,7 @@ public struct Vector {
         x = a.x;
         y = a.y;
     }
+    public Vector(double x) : this(x, 1) { } // число: его значение в x, y = 1
     public Vector(double x, double y) {
         this.x = x;
         this.y = y;
