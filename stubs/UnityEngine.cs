@@ -40,6 +40,7 @@ namespace UnityEngine
         {
             var map = new Dictionary<Object, Object>();
             GameObject clone = Copy(original, parent, map);
+            clone.name += "(Clone)";
             foreach (var pair in map.Where(p => p.Key is Component && p.Key is not Transform))
             {
                 CopyFields((Component)pair.Key, (Component)pair.Value, map);
@@ -50,7 +51,7 @@ namespace UnityEngine
 
         static GameObject Copy(GameObject original, Transform parent, Dictionary<Object, Object> map)
         {
-            var clone = new GameObject(original.name + "(Clone)") { activeSelf = original.activeSelf };
+            var clone = new GameObject(original.name) { activeSelf = original.activeSelf };
             clone.transform.SetParent(parent);
             clone.transform.localPosition = original.transform.localPosition;
             clone.transform.localScale = original.transform.localScale;
@@ -205,6 +206,10 @@ namespace UnityEngine
             parent = newParent;
             parent?.children.Add(this);
         }
+
+        public int childCount => children.Count;
+
+        public Transform GetChild(int index) => children[index];
 
         // A child by name, active or not.
         public Transform Find(string childName)
