@@ -22,7 +22,14 @@ public class Player
     {
         for (string line = script.ReadLine(); line != null; line = script.ReadLine())
         {
-            Run(line);
+            try
+            {
+                Run(line);
+            }
+            catch (Exception e) when (e is ArgumentException or FormatException or IndexOutOfRangeException)
+            {
+                Debug.LogError($"cannot play \"{line}\": {e.Message}");
+            }
         }
     }
 
