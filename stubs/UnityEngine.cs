@@ -227,7 +227,7 @@ namespace UnityEngine
     // Loads the scene and plays it frame by frame, in Unity's order.
     public static class PlayerLoop
     {
-        public const double frameTime = 0.1;
+        const double frameTime = 0.1;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Object> destroys = new List<Object>();
         static bool loaded;
@@ -407,8 +407,6 @@ namespace UnityEngine
         public static Vector3 operator *(float k, Vector3 a) => a * k;
 
         public static Vector3 operator /(Vector3 a, float k) => new Vector3(a.x / k, a.y / k, a.z / k);
-
-        public override string ToString() => $"({x:0.000}, {y:0.000}, {z:0.000})";
     }
 
     public struct Quaternion
@@ -465,7 +463,6 @@ namespace UnityEngine
 
     public class SpriteRenderer : Component
     {
-        public Sprite sprite;
         public Color color = new Color(1, 1, 1);
         public bool enabled = true;
     }
