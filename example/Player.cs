@@ -26,7 +26,7 @@ public class Player
             {
                 Run(line);
             }
-            catch (Exception e) when (e is ArgumentException or FormatException or IndexOutOfRangeException)
+            catch (Exception e)
             {
                 Debug.LogError($"cannot play \"{line}\": {e.Message}");
             }
