@@ -62,7 +62,7 @@ public class Player
                 break;
             case "keys":
                 int frames = words[^1].StartsWith("x") ? int.Parse(words[^1].Substring(1)) : 1;
-                Input.heldKeys.UnionWith(words.Skip(1).Where(w => !w.StartsWith("x")).Select(Enum.Parse<KeyCode>));
+                Input.heldKeys.UnionWith(words.Skip(1).Where(w => !w.StartsWith("x")).Select(Enum.Parse<KeyCode>).ToList());
                 for (int i = 0; i < frames; ++i)
                 {
                     PlayerLoop.Frame();
