@@ -53,7 +53,10 @@ public class Player
             case "drag":
                 Press(numbers[0], numbers[1]);
                 MouseAt(numbers[2], numbers[3]);
-                PlayerLoop.Frame();
+                for (int i = 0; i < Frames(words); ++i)
+                {
+                    PlayerLoop.Frame();
+                }
                 Release();
                 break;
             case "move":
@@ -61,9 +64,8 @@ public class Player
                 PlayerLoop.Frame();
                 break;
             case "keys":
-                int frames = words[^1].StartsWith("x") ? int.Parse(words[^1].Substring(1)) : 1;
                 Input.heldKeys.UnionWith(words.Skip(1).Where(w => !w.StartsWith("x")).Select(Enum.Parse<KeyCode>).ToList());
-                for (int i = 0; i < frames; ++i)
+                for (int i = 0; i < Frames(words); ++i)
                 {
                     PlayerLoop.Frame();
                 }
@@ -89,6 +91,12 @@ public class Player
                 Debug.LogError("unknown command: " + line);
                 break;
         }
+    }
+
+    // The N of a closing "xN": how many frames a command holds; 1 without it.
+    static int Frames(string[] words)
+    {
+        return words[^1].StartsWith("x") ? int.Parse(words[^1].Substring(1)) : 1;
     }
 
     static Transform Toolbar(int index)

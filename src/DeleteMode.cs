@@ -16,7 +16,8 @@ public class DeleteMode : BaseNormalMode
         if (Input.GetMouseButtonDown(0))
         {//если объект нажат 
             startTime = Time.timeAsDouble;
-            foreach (GameObject x in ObjectsGetter.GetAll(Input.mousePosition, GetObjectType.any, out bool res))
+            GameObject x = ObjectsGetter.GetOne(Input.mousePosition, GetObjectType.any, out bool res);
+            if (x != null)
             {
                 Data data = x.GetComponent<Data>();
                 data.deleted = Deleted.yes;
@@ -30,7 +31,8 @@ public class DeleteMode : BaseNormalMode
         {//если объект зажат
             if (Time.timeAsDouble - startTime > 1) //более 1 секунды
             {
-                foreach (GameObject x in ObjectsGetter.GetAll(Input.mousePosition, GetObjectType.any, out bool res))
+                GameObject x = ObjectsGetter.GetOne(Input.mousePosition, GetObjectType.any, out bool res);
+                if (x != null)
                 {
                     Data data = x.GetComponent<Data>();
                     data.deleted = Deleted.yes; //удаляет

@@ -91,11 +91,7 @@ namespace EvklidFunctions
     {
         public static Vector[] Intersect(Line l1, Line l2)
         {
-            double det = l1.a * l2.b - l2.a * l1.b;
-            if (DrawerEvklid.IsSmall(det / Math.Sqrt((l1.a * l1.a + l1.b * l1.b) * (l2.a * l2.a + l2.b * l2.b))))
-            {
-                return Array.Empty<Vector>(); //параллельны
-            }
+            double det = l1.a * l2.b - l2.a * l1.b; //у параллельных 0: точка не конечна, это проверяет IsNormal
             return new[] { new Vector((l1.b * l2.c - l2.b * l1.c) / det, (l2.a * l1.c - l1.a * l2.c) / det) };
         }
 

@@ -229,7 +229,7 @@ namespace LobachevskiyFunctions
         public Circle(Vector center, double r)
         {   //евклидова окружность радиуса r вокруг center: для подписи угла
             this.center = center;
-            circle = new EvklidFunctions.Circle(center, center + new Vector(r, 0));
+            circle = new EvklidFunctions.Circle(center, center + new Vector(Math.Min(r, center.y / 2), 0)); //не ниже абсолюта
         }
 
         public override object Carrier()

@@ -26,7 +26,7 @@ class PointFromAngleMode: DrawMode {
             angleFromLine += Math.PI * 2;
         while(angleFromLine > Math.PI * 2)
             angleFromLine -= Math.PI * 2;
-        if(Math.PI * 3 / 2 >= angleFromLine && angleFromLine >= Math.PI / 2)
+        if(Math.PI * 3 / 2 >= angleFromLine && angleFromLine > Math.PI / 2)
             line = -line;
 
 

@@ -161,7 +161,7 @@ public class UpdateScript : MonoBehaviour
                     lastActive = Time.timeAsDouble;
                     // Redo replays forward while delegates return true, then steps past the last
                     // replayed entry, mirroring how undo groups steps.
-                    while (undoUndoFunc[undoInd]() && undoInd < undoCnt)
+                    while (undoUndoFunc[undoInd]() && undoInd + 1 < undoCnt)
                     {
                         undoInd++;
                     }

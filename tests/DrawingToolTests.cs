@@ -51,6 +51,9 @@ public class DrawingToolTests
         {
             Near(Distance(center, new Vector(50, 10)), Distance(center, p));
         }
+        Play("button 7; click 30 35; click 40 35; click 50 35");
+        Assert.Empty(Shown("LineRenderer/OtherLines"));
+        Assert.Empty(errors.ToString());
     }
 
     [Fact]

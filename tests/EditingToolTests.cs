@@ -40,6 +40,12 @@ public class EditingToolTests
         More("keys RightControl Z");
         Assert.Equal(2, Points("Point").Length);
         Assert.Single(Shown("LineRenderer/OtherLines"));
+
+        Play("button 3; click 30 10; click 50 10; button 8; click 30 10; click 50 10; button 2; click 40 14.142");
+        Assert.Equal(new[] { Deleted.no, Deleted.no, Deleted.yes }, All("Point").Select(d => d.deleted));
+        Assert.Single(Shown("LineRenderer/OtherLines"));
+        Play("button 1; click 30 10; click 50 10; click 40 30; button 2; drag 60 30 50 10 x15");
+        Assert.Equal(new[] { Deleted.no, Deleted.yes, Deleted.no }, All("Point").Select(d => d.deleted));
     }
 
     [Fact]

@@ -12,11 +12,13 @@ using Xunit;
 // the project's geometry.
 public static class Host
 {
-    public static StringWriter output;
+    public static StringWriter output, errors;
 
-    // Loads the scene and plays the lines, separated by ';'.
+    // Loads the scene and plays the lines, separated by ';'; errors gathers what is logged.
     public static void Play(string script)
     {
+        errors = new StringWriter();
+        Console.SetError(errors);
         Scene.Load();
         More(script);
     }

@@ -37,6 +37,11 @@ public class HostTests
         Assert.Equal(6, Points("Point").Length);
         More("button 1; click 60 5; click 65 5; click 70 5; keys RightControl Z x15");
         Assert.Equal(6, Points("Point").Length);
+
+        Play("button 1; click 30 10; click 40 10; click 50 10; keys RightControl Z; keys RightControl Z; button 3; click 30 30; move 35 32");
+        More("keys RightControl Z; keys RightControl Z; keys RightControl RightShift Z; keys RightControl RightShift Z");
+        Near(new Vector(30, 10), Assert.Single(Points("Point")));
+        Assert.Empty(errors.ToString());
     }
 
     [Fact]

@@ -38,20 +38,27 @@ public class NumberToolTests
         Data label = Assert.Single(Shown("Text"));
         Near(-Math.PI / 2, Value(label));
         Inside(new Vector(40, Math.Sqrt(200)), new Vector(0, 1), new Vector(1, 0), Position(label));
-        foreach (var (first, last, sign) in new[] { (A, C, 1), (C, A, -1) })
+        foreach (var (first, vertex, last, sign) in new[] { (A, B, C, 1), (C, B, A, -1), (new Vector(44, 1), new Vector(45, 3), new Vector(46, 1), 1) })
         {
-            Play($"button 18; click {first.x} {first.y}; click {B.x} {B.y}; click {last.x} {last.y}");
+            Play($"button 18; click {first.x} {first.y}; click {vertex.x} {vertex.y}; click {last.x} {last.y}");
             label = Assert.Single(Shown("Text"));
-            Near(sign * Angle(B, A, C), Value(label));
-            Inside(B, Tangent(B, A), Tangent(B, C), Position(label));
+            Near(sign * Angle(vertex, first, last), Value(label));
+            Inside(vertex, Tangent(vertex, first), Tangent(vertex, last), Position(label));
         }
+        Play("button 5; click 30 10; click 35 10; button 5; click 50 10; click 55 10; button 18; click 31 10.3; click 51 10.3");
+        Vector crossing = new Vector(42.5, 2.5), up = new Vector(35, 10), right = new Vector(55, 10);
+        label = Assert.Single(Shown("Text"));
+        Near(Math.PI - Angle(crossing, up, right), Value(label));
+        Inside(crossing, Tangent(crossing, up) * -1, Tangent(crossing, right), Position(label));
+        Assert.Empty(errors.ToString());
     }
 
-    // p is 5 away from the vertex, between the headings t1 and t2 of an angle below pi.
+    // p is 5 away from the vertex (half its height near the absolute), between the headings t1 and t2
+    // of an angle below pi.
     static void Inside(Vector vertex, Vector t1, Vector t2, Vector p)
     {
         Vector away = p - vertex;
-        Near(5, away.Size(true));
+        Near(Math.Min(5, vertex.y / 2), away.Size(true));
         Assert.True(t1.x * away.y - t1.y * away.x > 0 == away.x * t2.y - away.y * t2.x > 0);
         Assert.True(away.x * (t1.x + t2.x) + away.y * (t1.y + t2.y) > 0);
     }
@@ -112,6 +119,11 @@ public class NumberToolTests
             double sign = Math.Sign(ta.x * tc.y - ta.y * tc.x);
             Assert.True(turn == 0 || turn == sign, $"turns the other way for BA towards {a} and t = {t}");
             turn = sign;
+        }
+        foreach (var (t, c) in new[] { (0, new Vector(45, 30)), (3.1416, new Vector(45, 7.5)) })
+        {
+            Play($"button 20; click 60 30; button 21; click 60 30; type {t}; apply; button 22; click 45 30; click 45 15; click 60 30");
+            Near(c, Points("Point")[^1]);
         }
     }
 
