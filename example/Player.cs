@@ -53,10 +53,7 @@ public class Player
             case "drag":
                 Press(numbers[0], numbers[1]);
                 MouseAt(numbers[2], numbers[3]);
-                for (int i = 0; i < Frames(words); ++i)
-                {
-                    PlayerLoop.Frame();
-                }
+                Hold(words);
                 Release();
                 break;
             case "move":
@@ -65,10 +62,7 @@ public class Player
                 break;
             case "keys":
                 Input.heldKeys.UnionWith(words.Skip(1).Where(w => !w.StartsWith("x")).Select(Enum.Parse<KeyCode>).ToList());
-                for (int i = 0; i < Frames(words); ++i)
-                {
-                    PlayerLoop.Frame();
-                }
+                Hold(words);
                 Input.heldKeys.Clear();
                 PlayerLoop.Frame();
                 break;
@@ -93,10 +87,14 @@ public class Player
         }
     }
 
-    // The N of a closing "xN": how many frames a command holds; 1 without it.
-    static int Frames(string[] words)
+    // Plays the frames a command holds: the N of a closing "xN", or 1 without it.
+    static void Hold(string[] words)
     {
-        return words[^1].StartsWith("x") ? int.Parse(words[^1].Substring(1)) : 1;
+        int frames = words[^1].StartsWith("x") ? int.Parse(words[^1].Substring(1)) : 1;
+        for (int i = 0; i < frames; ++i)
+        {
+            PlayerLoop.Frame();
+        }
     }
 
     static Transform Toolbar(int index)
