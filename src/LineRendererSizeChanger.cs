@@ -31,5 +31,6 @@ public class LineRendererSizeChanger : MonoBehaviour
     void OnDestroy()
     {
         cameraMover.OnCameraSizeChange -= UpdateWidth;
+        Destroy(mesh);
     }
 }

@@ -297,14 +297,14 @@ public class UpdateScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Combines two steps into one entry. b runs only when a returns false, and the merged result
-    /// continues the undo loop when either returned true.
+    /// Combines two steps into one entry. Both run, and the merged result continues the undo loop
+    /// when either returned true.
     /// </summary>
     static UndoDelegat Merge(UndoDelegat a, UndoDelegat b)
     {
         return () =>
         {
-            return a() || b();
+            return a() | b();
         };
     }
 

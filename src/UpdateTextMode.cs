@@ -55,8 +55,7 @@ public class UpdateTextMode : BaseNormalMode
             return;
         if (SelectedText != null)
         {
-            var num = Convert.ToDouble(inputField.text);
-            if (Math.Abs(num) > 10000)
+            if (!double.TryParse(inputField.text, out var num) || Math.Abs(num) > 10000)
             {
                 inputField.text = "";
                 return;
