@@ -28,10 +28,8 @@ public class CameraMover : MonoBehaviour
 
     public Vector3 GetDeltaVector()
     {
-        float cur1, cur2;
-        double k = (cur1 = cameraobj.orthographicSize) * Screen.width / Screen.height;
-        cur2 = (float)k;
-        return new Vector3(cur2, cur1, 0);
+        float size = cameraobj.orthographicSize;
+        return new Vector3(size * Screen.width / Screen.height, size, 0);
     }
 
     void Start()
@@ -57,39 +55,39 @@ public class CameraMover : MonoBehaviour
             lastWidth = Screen.width;
             lastHeight = Screen.height;
         }
-        float curre = alpha * cameraobj.orthographicSize;
+        float step = alpha * cameraobj.orthographicSize;
         if (Input.GetKey(KeyCode.W))
         {
-            camTransform.position = new Vector3(camTransform.position.x, Mathf.Min(camTransform.position.y + curre, maxY - GetDeltaVector().y - eps), camTransform.position.z);
+            camTransform.position = new Vector3(camTransform.position.x, Mathf.Min(camTransform.position.y + step, maxY - GetDeltaVector().y - eps), camTransform.position.z);
             OnAnyCameraChange?.Invoke();
         }
         if(Input.GetKey(KeyCode.A))
         {
-            camTransform.position += curre * Vector3.left;
+            camTransform.position += step * Vector3.left;
             OnAnyCameraChange?.Invoke();
         }
         if (Input.GetKey(KeyCode.D))
         {
-            camTransform.position += curre * Vector3.right;
+            camTransform.position += step * Vector3.right;
             OnAnyCameraChange?.Invoke();
         }
         if (Input.GetKey(KeyCode.S))
         {
-            camTransform.position = new Vector3(camTransform.position.x, Mathf.Max(camTransform.position.y - curre, GetDeltaVector().y + eps), 
+            camTransform.position = new Vector3(camTransform.position.x, Mathf.Max(camTransform.position.y - step, GetDeltaVector().y + eps), 
                 camTransform.position.z);
             OnAnyCameraChange?.Invoke();
         }
         if (Input.GetKey(KeyCode.UpArrow))
         {
-            float __k = cameraobj.orthographicSize;
+            float lastSize = cameraobj.orthographicSize;
             cameraobj.orthographicSize += zoomeps * cameraobj.orthographicSize;
             if ((camTransform.position - GetDeltaVector()).y < eps)
             {
-                cameraobj.orthographicSize -= zoomeps * __k;
+                cameraobj.orthographicSize -= zoomeps * lastSize;
             }
             else if ((camTransform.position + GetDeltaVector()).y >= eps + maxY)
             {
-                cameraobj.orthographicSize -= zoomeps * __k;
+                cameraobj.orthographicSize -= zoomeps * lastSize;
             }
             else
             {
@@ -99,10 +97,10 @@ public class CameraMover : MonoBehaviour
         }
         if (Input.GetKey(KeyCode.DownArrow))
         {
-            float __k = cameraobj.orthographicSize - zoomeps * cameraobj.orthographicSize;
-            if (__k >= 1)
+            float newSize = cameraobj.orthographicSize - zoomeps * cameraobj.orthographicSize;
+            if (newSize >= 1)
             {
-                cameraobj.orthographicSize = __k;
+                cameraobj.orthographicSize = newSize;
                 OnAnyCameraChange?.Invoke();
                 OnCameraSizeChange?.Invoke();
             }
