@@ -17,7 +17,7 @@ public class DrawMode : BaseNormalMode
     private readonly bool inOrder;
     private int total;
     private GameObject phantomPoint;
-    private bool flag;
+    private bool phantomCreated;
     private readonly Transform textContainerTransform;
     private readonly GameObject textOriginal;
     private readonly bool createPhantom;
@@ -50,17 +50,17 @@ public class DrawMode : BaseNormalMode
             {
                 return;
             }
-            bool flag = false;
+            bool created = false;
             if (obj == null && type.HasFlag(GetObjectType.newPoint))
             {
                 obj = pointGetter.Create(CoordsTransformator.Transform(Input.mousePosition));
-                flag = true;
+                created = true;
                 obj.GetComponent<Data>().type = GetObjectType.newPoint;
             }
             if (obj == null && type.HasFlag(GetObjectType.point))
             {
                 obj = pointGetter.Get(Input.mousePosition);
-                flag = true;
+                created = true;
             }
             if (obj == null)
             {
@@ -96,18 +96,18 @@ public class DrawMode : BaseNormalMode
                 {
                     if ((types[now] & types[i]) == types[i])
                     {
-                        bool flag5 = true;
+                        bool same = true;
                         if (parameters[i] != null && parameters[i].Length == list.Length)
                         {
                             for (int j = 0; j < list.Length; ++j)
                             {
                                 if (!DrawerEvklid.IsSmall(parameters[i][j] - list[j]))
                                 {
-                                    flag5 = false;
+                                    same = false;
                                     break;
                                 }
                             }
-                            if (flag5)
+                            if (same)
                             {
                                 types[now] = GetObjectType.none;
                                 gameObjects[now] = null;
@@ -120,7 +120,7 @@ public class DrawMode : BaseNormalMode
             }
             used = true;
             parameters[now] = list;
-            if (flag) { newObj.Add(obj); }
+            if (created) { newObj.Add(obj); }
             if (inOrder)
             {
                 ++now;
@@ -154,7 +154,7 @@ public class DrawMode : BaseNormalMode
                             {
                                 phantomPoint = pointGetter.Create(new Vector3(0f, -100f, 0f), CanMove.yes);
                                 phantomPoint.SetActive(false);
-                                flag = true;
+                                phantomCreated = true;
                             }
                             Vector realPoint = new(CoordsTransformator.Transform(Input.mousePosition));
                             if (!inOrder)
@@ -178,9 +178,9 @@ public class DrawMode : BaseNormalMode
                             {
                                 for (int i = 0; i < now; ++i)
                                 {
-                                    if ((1 & (int)types[i]) == (int)types[i])
+                                    if ((GetObjectType.point & types[i]) == types[i])
                                     {
-                                        bool flag5 = true;
+                                        bool same = true;
                                         if (parameters[i] != null && parameters[i].Length == 1)
                                         {
 
@@ -188,11 +188,11 @@ public class DrawMode : BaseNormalMode
                                             {
                                                 if (!DrawerEvklid.IsSmall(parameters[i][j] - realPoint))
                                                 {
-                                                    flag5 = false;
+                                                    same = false;
                                                     break;
                                                 }
                                             }
-                                            if (flag5)
+                                            if (same)
                                             {
                                                 return;
                                             }
@@ -202,13 +202,13 @@ public class DrawMode : BaseNormalMode
                             }
                             phantomPoint.transform.localPosition = realPoint.ToVector3();
                             phantomPoint.GetComponent<Data>().standardPoints[0] = realPoint;
-                            if (flag)
+                            if (phantomCreated)
                             {
                                 parameters[now] = new Vector[] { realPoint };
                                 types[now] = GetObjectType.point;
                                 gameObjects[now] = phantomPoint;
                                 AddToUpdateScript();
-                                flag = false;
+                                phantomCreated = false;
                                 parameters[now] = null;
                                 gameObjects[now] = null;
                                 types[now] = GetObjectType.none;
@@ -291,7 +291,7 @@ public class DrawMode : BaseNormalMode
             Object.Destroy(phantomPoint);
             phantomPoint = null;
         }
-        flag = false;
+        phantomCreated = false;
     }
 
     protected GameObject GetNewLineRenderer()

@@ -26,13 +26,13 @@ public static class ObjectsGetter
 
     public static GameObject GetOne(Vector3 MouseCoords, GetObjectType type, out bool res)
     {
-        GameObject objectt = null;
+        GameObject first = null;
         foreach (var x in GetAll(MouseCoords, type, out res))
         {
-            if (objectt == null) objectt = x;
+            if (first == null) first = x;
             if (x.GetComponent<Data>().type == GetObjectType.point)
                 return x;
         }
-        return objectt;
+        return first;
     }
 }

@@ -29,20 +29,19 @@ public class PointGetter
     public GameObject Get(Vector3 MouseCoords, bool addIfNotExist = true, CanMove canMove = CanMove.any)
     {
         List<GameObject> pointsObject = ObjectsGetter.GetAll(MouseCoords, GetObjectType.point, out bool res);
-        GameObject __p = null;
+        GameObject point = null;
         if (!res)
             return null;
         foreach (var x in pointsObject)
         {
-            CanMove c2 = x.GetComponent<Data>().canMove;
-            if (canMove.HasFlag(c2))
+            if (canMove.HasFlag(x.GetComponent<Data>().canMove))
             {
-                __p = x;
+                point = x;
                 break;
             }
         }
-        if (__p != null || !addIfNotExist)
-            return __p;
+        if (point != null || !addIfNotExist)
+            return point;
         if (canMove == CanMove.any)
             canMove = CanMove.yes;
         return Create(CoordsTransformator.Transform(MouseCoords), canMove);

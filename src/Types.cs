@@ -4,7 +4,7 @@ using UnityEngine;
 
 [Flags]
 public enum GetObjectType
-{   //виды объектов; point должен быть 1 (DrawMode проверяет фантомную точку через 1 & type)
+{   //виды объектов
     none = 0,
     point = 1,
     newPoint = 2,
