@@ -19,19 +19,19 @@ public class AreaOfTriangleMode : DrawMode
         var s1 = new Section(v1, v2);
         var s2 = new Section(v2, v3);
         var s3 = new Section(v3, v1);
-        var angle = Math.PI - s1.GetAbsAngleFromLine(new Line(v1, v3)) - s2.GetAbsAngleFromLine(new Line(v2, v1)) -
+        var area = Math.PI - s1.GetAbsAngleFromLine(new Line(v1, v3)) - s2.GetAbsAngleFromLine(new Line(v2, v1)) -
                     s3.GetAbsAngleFromLine(new Line(v3, v2));
-        for (; angle > 2 * Math.PI; angle -= 2 * Math.PI) ;
+        for (; area > 2 * Math.PI; area -= 2 * Math.PI) ;
 
-        for (; angle < 0; angle += 2 * Math.PI) ;
-        var medians1 = new Line(v1, s2.GetMiddle());
-        var medians2 = new Line(v2, s3.GetMiddle());
-        var v = Intersector.Intersect(medians1, medians2);
+        for (; area < 0; area += 2 * Math.PI) ;
+        var median1 = new Line(v1, s2.GetMiddle());
+        var median2 = new Line(v2, s3.GetMiddle());
+        var v = Intersector.Intersect(median1, median2);
         if (v.Length == 0)
             throw new NotFiniteNumberException("медианы не пересеклись");
 
         gameObject.transform.localPosition = v[0].ToVector3();
-        return new[] { new Vector(angle, 1) };
+        return new[] { new Vector(area, 1) };
     }
 
     public override void Init(ref Vector[][] parameters, LineRenderer lineRenderer, TextMeshPro textMeshPro, GameObject gameObject,

@@ -7,8 +7,7 @@ internal class BisectorMode : DrawMode
     {
         System.Array.Resize(ref parameters, 3);
         System.Array.Resize(ref parameters[parameters.Length - 1], 2);
-        GameObject res;
-        res = GetNewLineRenderer();
+        GameObject res = GetNewLineRenderer();
         script.AddUpdateScriptSupport(new UpdateScriptSupport(res, DrawOtherLine, types, GetObjectType.line, gameObjects, InitOtherLine,PostInit));
         script.AddUndoFunc(UndoFuncGetter.UndoCreate(new GameObject[] { gameObject, res }), UndoFuncGetter.UndoDelete(new GameObject[] { gameObject, res }));
     }

@@ -16,25 +16,23 @@ public class ClearAllMode : BaseOneClickMode
 
     public override void Update()
     {
-        var b = new System.Collections.Generic.List<GameObject>();
+        var toDelete = new System.Collections.Generic.List<GameObject>();
         foreach (var pointTransform in pointContainerTransform.GetComponentsInChildren<Transform>())
         {
             if (pointTransform.gameObject.GetComponent<Data>() == null)
                 continue;
             if (pointTransform.gameObject.GetComponent<Data>().deleted != Deleted.no)
                 continue;
-            b.Add(pointTransform.gameObject);
+            toDelete.Add(pointTransform.gameObject);
         }
 
+        foreach (var lineRendererTransform in lineRendererContainerTransform.GetComponentsInChildren<Transform>())
         {
-            foreach (var lineRendererTransform in lineRendererContainerTransform.GetComponentsInChildren<Transform>())
-            {
-                if (lineRendererTransform.gameObject.GetComponent<Data>() == null)
-                    continue;
-                if (lineRendererTransform.gameObject.GetComponent<Data>().deleted != Deleted.no)
-                    continue;
-                b.Add(lineRendererTransform.gameObject);
-            }
+            if (lineRendererTransform.gameObject.GetComponent<Data>() == null)
+                continue;
+            if (lineRendererTransform.gameObject.GetComponent<Data>().deleted != Deleted.no)
+                continue;
+            toDelete.Add(lineRendererTransform.gameObject);
         }
 
         foreach (var textTransform in textContainerTransform.GetComponentsInChildren<Transform>())
@@ -43,15 +41,15 @@ public class ClearAllMode : BaseOneClickMode
                 continue;
             if (textTransform.gameObject.GetComponent<Data>().deleted != Deleted.no)
                 continue;
-            b.Add(textTransform.gameObject);
+            toDelete.Add(textTransform.gameObject);
         }
 
-        foreach (var a in b)
+        foreach (var obj in toDelete)
         {
-            a.GetComponent<Data>().deleted = Deleted.yes;
-            a.SetActive(false);
+            obj.GetComponent<Data>().deleted = Deleted.yes;
+            obj.SetActive(false);
         }
 
-        script.AddUndoFunc(UndoFuncGetter.UndoDelete(b.ToArray()), UndoFuncGetter.UndoCreate(b.ToArray()));
+        script.AddUndoFunc(UndoFuncGetter.UndoDelete(toDelete.ToArray()), UndoFuncGetter.UndoCreate(toDelete.ToArray()));
     }
 }

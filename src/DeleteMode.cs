@@ -16,7 +16,7 @@ public class DeleteMode : BaseNormalMode
         if (Input.GetMouseButtonDown(0))
         {//если объект нажат 
             startTime = Time.timeAsDouble;
-            GameObject x = ObjectsGetter.GetOne(Input.mousePosition, GetObjectType.any, out bool res);
+            GameObject x = ObjectsGetter.GetOne(Input.mousePosition, GetObjectType.any, out _);
             if (x != null)
             {
                 Data data = x.GetComponent<Data>();
@@ -31,7 +31,7 @@ public class DeleteMode : BaseNormalMode
         {//если объект зажат
             if (Time.timeAsDouble - startTime > 1) //более 1 секунды
             {
-                GameObject x = ObjectsGetter.GetOne(Input.mousePosition, GetObjectType.any, out bool res);
+                GameObject x = ObjectsGetter.GetOne(Input.mousePosition, GetObjectType.any, out _);
                 if (x != null)
                 {
                     Data data = x.GetComponent<Data>();

@@ -13,8 +13,7 @@ public class IntersectMode: DrawMode {
     ) { }
 
     public override Vector[] Draw(ref Vector[][] parameters, LineRenderer lineRenderer, TextMeshPro textMeshPro, GameObject gameObject, GetObjectType[] types, ref object[] other) {
-        Vector[] result;
-        result = NewIntersect(parameters, types);
+        Vector[] result = NewIntersect(parameters, types);
         if(result.Length == 0)
             throw new NotFiniteNumberException("no intersection");
         return new Vector[] { result[0] };

@@ -14,11 +14,11 @@ public class RadiusCircleMode : DrawMode
         GetObjectType[] types, ref System.Object[] other)
     {
         parameters[2][0] = parameters[0][0];
-        double c1 = Math.Abs(parameters[1][0].x);
+        double radius = Math.Abs(parameters[1][0].x);
         parameters[2][1] = parameters[0][0];
-        double c2 = c1+Math.Log(parameters[0][0].y);
-        if (Math.Abs(c2) > 10) throw new NotFiniteNumberException("Радиус слишком дофига");
-        parameters[2][1].y = Math.Pow(Math.E, c2);
+        double logTop = radius+Math.Log(parameters[0][0].y);
+        if (Math.Abs(logTop) > 10) throw new NotFiniteNumberException("Радиус слишком дофига");
+        parameters[2][1].y = Math.Pow(Math.E, logTop);
         return new[] { parameters[2][0], parameters[2][1] };
     }
 

@@ -495,17 +495,15 @@ public class UpdateScriptSupport
                 newParameter[i][j] = k[j];
             }
         }
-        bool f;
-
-        f = true;
+        bool unchanged = true;
 
         for (int i = 0; i < n; ++i)
         {
             if (parameters[i].Length != newParameter[i].Length)
             {
-                f = false;
+                unchanged = false;
             }
-            if (!f)
+            if (!unchanged)
             {
                 break;
             }
@@ -513,7 +511,7 @@ public class UpdateScriptSupport
             {
                 if (parameters[i][j] != newParameter[i][j])
                 {
-                    f = false;
+                    unchanged = false;
                     break;
                 }
             }
@@ -533,7 +531,7 @@ public class UpdateScriptSupport
 
         // A figure that failed before is always redrawn, even when its parents are unchanged, so
         // it can reappear.
-        if (!f || !data.exist)
+        if (!unchanged || !data.exist)
         {
             for (int i = 0; i < n; ++i)
             {

@@ -20,7 +20,7 @@ public class UpdateTextMode : BaseNormalMode
         inputField = field.GetComponent<TMPro.TMP_InputField>();
         parentObj.SetActive(false);
         SelectedText = null;
-        apply.onClick.AddListener(() => { Func(); });
+        apply.onClick.AddListener(() => { Apply(); });
         cancel.onClick.AddListener(() => { Finish(); });
     }
 
@@ -49,7 +49,7 @@ public class UpdateTextMode : BaseNormalMode
         }
     }
 
-    private void Func()
+    private void Apply()
     {
         if (inputField.text.Length == 0)
             return;
