@@ -21,8 +21,8 @@ public class BaseLineDownPointsSetter : MonoBehaviour
 
     void UpdatePoints()
     {
-        float multiplay = Camera.main.orthographicSize/25 * Screen.width/1920 * Screen.height/1080;
-        lineRenderer.widthMultiplier = multiplay;
+        float multiplier = Camera.main.orthographicSize/25 * Screen.width/1920 * Screen.height/1080;
+        lineRenderer.widthMultiplier = multiplier;
         Vector3 delta = cameraMover.GetDeltaVector();
         Vector3 curCenter = Camera.main.transform.position;
         curCenter.z = -0.5f;

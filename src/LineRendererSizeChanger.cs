@@ -19,8 +19,8 @@ public class LineRendererSizeChanger : MonoBehaviour
 
     private void UpdateWidth()
     {
-        float multiplay = Camera.main.orthographicSize / 25 * Screen.height / 1080;
-        lineRenderer.widthMultiplier = multiplay;
+        float multiplier = Camera.main.orthographicSize / 25 * Screen.height / 1080;
+        lineRenderer.widthMultiplier = multiplier;
         if (lineRenderer.positionCount != 0)
         {
             lineRenderer.BakeMesh(mesh, false);

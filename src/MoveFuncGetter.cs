@@ -2,7 +2,7 @@ using EvklidFunctions;
 using UnityEngine;
 using Ray = EvklidFunctions.Ray;
 
-// промежуточный класс между MoveFuncGtter и EvklidFunctuons
+// промежуточный класс между AttachPointMode и EvklidFunctions
 public static class MoveFuncGetter
 {
     public static MoveDelegat Attach(Circle c)

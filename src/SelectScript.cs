@@ -5,7 +5,7 @@ public class SelectScript : MonoBehaviour
     public SpriteRenderer myrenderer = null;
     public LineRenderer lineRenderer = null;
     public Data data = null;
-    private readonly Gradient basik = new Gradient();
+    private readonly Gradient basic = new Gradient();
     private readonly Gradient highlighted = new Gradient();
 
     private void Init()
@@ -34,7 +34,7 @@ public class SelectScript : MonoBehaviour
         key1[1] = new GradientColorKey(new Color().RGB(150), 1.0f);
         key2[0] = new GradientColorKey(new Color().RGB(76, 160, 255), 0f);
         key2[1] = new GradientColorKey(new Color().RGB(76, 160, 255), 1.0f);
-        basik.colorKeys = key1;
+        basic.colorKeys = key1;
         highlighted.colorKeys = key2;
     }
 
@@ -78,7 +78,7 @@ public class SelectScript : MonoBehaviour
         }
         else
         {
-            lineRenderer.colorGradient = basik;
+            lineRenderer.colorGradient = basic;
         }
     }
 }

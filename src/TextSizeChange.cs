@@ -15,8 +15,8 @@ public class TextSizeChange : MonoBehaviour
 
     void UpdateTextSize()
     {
-        float multiplay = Camera.main.orthographicSize / 21 * Screen.height / 1080;
-        this.transform.localScale = new Vector3(multiplay, multiplay, 1);
+        float multiplier = Camera.main.orthographicSize / 21 * Screen.height / 1080;
+        this.transform.localScale = new Vector3(multiplier, multiplier, 1);
     }
 
     void OnDestroy()
