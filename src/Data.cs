@@ -3,7 +3,7 @@ using UnityEngine;
 public class Data : MonoBehaviour
 {
     public MoveDelegat moveFunc = null;
-    public Deleted deleted = 0;
+    public Deleted deleted = Deleted.no;
 
     public void UpdateActive()
     {

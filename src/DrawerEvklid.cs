@@ -141,7 +141,6 @@ public static class DrawerEvklid
         lineRenderer.positionCount = 2;
         lineRenderer.SetPosition(0, point1.ToVector3());
         lineRenderer.SetPosition(1, point2.ToVector3());
-        return;
     }
 
     public static EvklidFunctions.Line GetLineWithAngleFromGorizont(double alpha, Vector point)
