@@ -25,7 +25,7 @@ public static class MoveFuncGetter
                 return y;
             //иначе выбирается ближайший конец дуги
             Ray ray = new Ray(a.Center, x);
-            Vector v = Intersector.Intersect(a as Circle, ray)[0];
+            Vector v = Intersector.Intersect(a, ray)[0];
             if ((v - a.point1).Size() < (v - a.point2).Size())
                 return a.point1;
             return a.point2;
